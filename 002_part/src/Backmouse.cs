@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Backmouse : MonoBehaviour {
+
+	void OnMouseDown(){
+		MenuManager.doBack ();
+	}
+}

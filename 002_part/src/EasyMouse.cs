@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class EasyMouse : MonoBehaviour {
+	
+	void OnMouseDown(){
+		
+		MenuManager.beginGame (0);
+
+	}
+	
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GetFullMouse : MonoBehaviour {
+
+	void OnMouseDown(){
+		MenuManager.doGetFull ();
+	}
+}

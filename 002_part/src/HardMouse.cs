@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class HardMouse : MonoBehaviour {
+	
+	void OnMouseDown(){
+		
+		MenuManager.beginGame (2);
+
+	}
+	
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HighscoresMouse : MonoBehaviour {
+
+	void OnMouseDown(){
+		MenuManager.doHighscores ();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MediumMouse : MonoBehaviour {
+	
+	void OnMouseDown(){
+		
+		MenuManager.beginGame (1);
+
+	}
+	
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PauseExitMouse : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	void OnMouseDown(){
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SoundMouse : MonoBehaviour {
+
+	void OnMouseDown(){
+		
+		MenuManager.toggleSound();
+
+	}
+
+}

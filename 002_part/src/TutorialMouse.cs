@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TutorialMouse : MonoBehaviour {
+
+	void OnMouseDown(){
+		
+		MenuManager.doTutorial (4);
+
+	}
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TutorialScreenMouse : MonoBehaviour {
+	
+	void OnMouseDown(){
+		
+		MenuManager.increaseTutorialStep ();
+
+	}
+}

@@ -1,0 +1,7 @@
+/*
+ * Declares an empty component with no fields or behavior.
+ */
+using UnityEngine;
+
+public class OpenFeintiOS : MonoBehaviour {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ResultMainMenuMouse : MonoBehaviour {
+	
+	void OnMouseDown() {
+		ResultOptions.doMainMenu();
+	}
+}

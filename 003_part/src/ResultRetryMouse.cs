@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ResultRetryMouse : MonoBehaviour {
+	void OnMouseDown() {
+		ResultOptions.doRetry();
+	}
+}
