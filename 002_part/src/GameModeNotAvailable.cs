@@ -23,6 +23,13 @@ public class GameModeNotAvailable : MonoBehaviour {
 	# region Update
 	// Update is called once per frame
 	void Update () {
+		timeCounter += Time.deltaTime;
+		if (timeCounter > FLASH_TIME) talpha = 0f;
+		alpha = Mathf.MoveTowards(alpha, talpha, Time.deltaTime / FLASH_TRANSITION);
+		gText.enabled = alpha > 0f;
+		c = gText.material.color;
+		c.a = alpha;
+		gText.material.color = c;
 	}
 	
 	# endregion

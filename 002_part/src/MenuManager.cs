@@ -421,7 +421,7 @@ public class MenuManager : MonoBehaviour
 				{						
 					doBack();
 				}
-				if(getFull.guiText.HitTest(Input.GetTouch(i).position, Camera.main))
+				if(getFull.guiTexture.HitTest(Input.GetTouch(i).position, Camera.main))
 				{						
 					doGetFull();
 				}

@@ -390,9 +390,9 @@ public class GameSound : MonoBehaviour
 	public static void playLanded (AudioSource source)
 	{
 		if (Config.sound) {
-			// Both arguments are ints, so the int overload of Random.Range runs; it excludes its
-			// upper bound and returns 0 to 5, which RoundToInt leaves unchanged.
-			playClip (source, landClips [Mathf.RoundToInt (UnityEngine.Random.Range (0, MAX_LANDING_CLIPS - 1))]);
+			// The first argument is a float, so the float overload of Random.Range runs; it includes
+			// its upper bound and returns 0 to 6, which RoundToInt turns into any of the seven indexes.
+			playClip (source, landClips [Mathf.RoundToInt (UnityEngine.Random.Range (0f, MAX_LANDING_CLIPS - 1))]);
 		}
 	}
     
