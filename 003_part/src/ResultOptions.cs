@@ -12,6 +12,7 @@ public class ResultOptions : MonoBehaviour {
 	void Start () {
 		retryTxt = GameObject.Find("ResultRetry").GetComponent<GUITexture>();
 		menuTxt = GameObject.Find("ResultMenu").GetComponent<GUITexture>();
+		asyncMenu = null;
 	}
 	
 	// Update is called once per frame
