@@ -189,12 +189,12 @@ public static class GameLevel
         return go;
     }
 
-    // The paratrooper: the box covers the man (y -1..4 once jumped at scale 0.4) and the parachute
-    // above him (up to 13); a missile more than 10 above his position takes the parachute.
+    // The paratrooper: once jumped (scale 0.4) the narrow box covers the man (y -1..4) and the
+    // parachute above him (up to 16); a missile more than 10 above his position takes the parachute.
     static GameObject Paratrooper()
     {
-        GameObject go = Body("Russian", new Vector3(7.5f, 35, 7.5f), false);
-        go.GetComponent<BoxCollider>().center = new Vector3(0, 15, 0);
+        GameObject go = Body("Russian", new Vector3(2.5f, 42.5f, 2.5f), false);
+        go.GetComponent<BoxCollider>().center = new Vector3(0, 18.75f, 0);
         go.AddComponent<Animation>();
         go.AddComponent<SoldierController>();
         Make.Part(go, "Parachute", 0, 28, 0, "Parachute");
