@@ -7,12 +7,7 @@ public static class GameLevel
     public static void Build()
     {
         // x -60..60, y -10..70 in view at 3:2; the action is on the plane z = 30.
-        GameObject cam = new GameObject("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 30, -10);
-        Camera c = cam.AddComponent<Camera>();
-        c.orthographic = true;
-        c.orthographicSize = 40;
+        Make.Camera(0, 30, 40);
 
         GameObject god = new GameObject("God");
         god.AddComponent<GameSound>();

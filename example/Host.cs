@@ -146,6 +146,18 @@ public static class Host
 // The shapes the two level builders repeat.
 static class Make
 {
+    // The level's main camera, orthographic, looking along +z from (x, y, -10).
+    public static GameObject Camera(float x, float y, float size)
+    {
+        GameObject go = new GameObject("Main Camera");
+        go.tag = "MainCamera";
+        go.transform.position = new Vector3(x, y, -10);
+        UnityEngine.Camera c = go.AddComponent<UnityEngine.Camera>();
+        c.orthographic = true;
+        c.orthographicSize = size;
+        return go;
+    }
+
     // A GUITexture centred at viewport (x, y), z its layer, w x h pixels.
     public static GameObject Texture(string name, float x, float y, float z, float w, float h, bool shown = true)
     {

@@ -7,12 +7,7 @@ public static class MenuLevel
 
     public static void Build()
     {
-        GameObject cam = new GameObject("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 0, -10);
-        Camera c = cam.AddComponent<Camera>();
-        c.orthographic = true;
-        c.orthographicSize = CameraSize;
+        GameObject cam = Make.Camera(0, 0, CameraSize);
         cam.AddComponent<AudioSource>();
         cam.AddComponent<MenuSound>();
         cam.AddComponent<GenerateOnTouch>();

@@ -64,6 +64,7 @@ public class GameTests : Playing
         Transform bomb = All<BomberController>().First(b => b.hasDropped).bomb;
         Vector3 towardCannon = new Vector3(0, 0, Scenario.ACTION_Z) - bomb.position;
         Assert.True(Vector3.Angle(bomb.rigidbody.velocity, towardCannon) < 1f);
+        Assert.True(bomb.audio.isPlaying && bomb.audio.clip.name == "bomb");
     }
 
     [Fact]
@@ -147,13 +148,18 @@ public class GameTests : Playing
         Assert.True(Sounding("Paratroopers Game Over"));
         Assert.Equal(25, Score.getHighscorePoints());
 
-        Do("click ResultRetry", "wait 0.1");
-        Assert.False(Score.isShowingScore());
-        Assert.Equal(0, Score.getCurrentScore());
+        Do("click ResultMenu", "wait 0.1", "click Highscores");
+        Assert.Equal("25", Text("BestScore"));
+
+        Do("click Back", "click Play", "wait 1");
         DifficultyController.bomberPerc = 1f;
         WaitFor(Score.isShowingScore, 30);
-        Do("wait 3", "click ResultMenu", "wait 0.1", "click Highscores");
-        Assert.Equal("25", Text("BestScore"));
+        Do("wait 3");
+        Assert.True(Shown("ResultRetry"));
+        Do("click ResultRetry", "wait 0.1");
+        Assert.Equal("Scene1_filetes", Application.loadedLevelName);
+        Assert.False(Score.isShowingScore());
+        Assert.Equal(0, Score.getCurrentScore());
     }
 
     [Fact]

@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObject.transform; } }
         public new string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public Renderer renderer { get { return gameObject.renderer; } }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public Collider collider { get { return gameObject.collider; } }
