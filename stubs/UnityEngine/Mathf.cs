@@ -34,11 +34,6 @@ namespace UnityEngine
             return (float)Math.Atan2(y, x);
         }
 
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
-        }
-
         public static float Floor(float f)
         {
             return (float)Math.Floor(f);
@@ -47,11 +42,6 @@ namespace UnityEngine
         public static int FloorToInt(float f)
         {
             return (int)Math.Floor(f);
-        }
-
-        public static float Round(float f)
-        {
-            return (float)Math.Round(f);
         }
 
         public static int RoundToInt(float f)

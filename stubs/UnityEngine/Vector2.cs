@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: 2D vector.
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -22,11 +21,6 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v)
         {
             return new Vector2(v.x, v.y);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
         }
     }
 }
