@@ -14,9 +14,7 @@ public static class GameLevel
         god.AddComponent<DifficultyController>();
         Score score = god.AddComponent<Score>();
         score.pointsAddedPrefab = Prefab(PopText("PointsAdded").AddComponent<PointsAddedController>().gameObject);
-        KillTextController kill = PopText("KillText").AddComponent<KillTextController>();
-        kill.s = 1; // a points material apart from PointsAdded's, as KillText fades its own
-        score.killTextPrefab = Prefab(kill.gameObject);
+        score.killTextPrefab = Prefab(PopText("KillText").AddComponent<KillTextController>().gameObject);
         god.AddComponent<Config>();
 
         PlaneGenerator gen = new GameObject("PlaneGenerator").AddComponent<PlaneGenerator>();

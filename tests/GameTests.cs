@@ -176,7 +176,11 @@ public class GameTests : Playing
         Do("click PauseResume", "wait 2");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Sounding("Paratroopers Pause Game"));
-        Do("click PauseButton", "wait 0.5", "click PauseMainMenu", "wait 0.1");
+        // A touch on the pause button while the resume still fades out pauses for good.
+        Do("click PauseButton", "wait 0.5", "click PauseResume", "wait 0.5", "touch 902 589 began", "wait 2");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Shown("PauseBg") && Shown("PauseResume"));
+        Do("click PauseMainMenu", "wait 0.1");
         Assert.Equal("SceneMenu", Application.loadedLevelName);
     }
 

@@ -12,6 +12,14 @@ public class MenuTests : Playing
         string shown = Do("show");
         foreach (string button in new[] { "Play", "Tutorial", "Options", "Highscores" }) Assert.Contains(button + ": ", shown);
         Assert.Contains("Main Camera: Paratroopers Starting Game", shown);
+
+        // Texts of one size keep their own colours.
+        GUIText red = new GameObject("Red").AddComponent<GUIText>(), green = new GameObject("Green").AddComponent<GUIText>();
+        red.gameObject.AddComponent<TextScaler>().c = new Color(1, 0, 0, 1);
+        green.gameObject.AddComponent<TextScaler>().c = new Color(0, 1, 0, 1);
+        Do("wait 0.02");
+        Assert.Equal(1f, red.material.color.r);
+        Assert.Equal(1f, green.material.color.g);
     }
 
     [Fact]

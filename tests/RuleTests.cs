@@ -1,5 +1,6 @@
 // The rules the jobs rest on: scoring, game over and bests, ammo, aim clamp, difficulty, menu back,
 // the free-version limit and the time format.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,9 @@ public class RuleTests : Playing
         Expect(-5, 1, 0);
         for (int i = 0; i < 4; i++) Score.soldierKilled(t);
         Expect(35, 1, 0.8f);
+        Do("wait 0.02");
+        Assert.Equal(0.4f, All<PointsAddedController>().Single(p => p.guiText.text == "-5").guiText.material.color.g);
+        Assert.All(All<PointsAddedController>().Where(p => p.guiText.text == "+10"), p => Assert.Equal(0.9f, p.guiText.material.color.g));
         Score.missedHeli(t);
         Expect(35, 1, 0);
         for (int i = 0; i < 5; i++) Score.soldierKilled(t);
@@ -111,6 +115,7 @@ public class RuleTests : Playing
         StartGame();
         Do("wait 95");
         Assert.Equal(0.5f, DifficultyController.planeItvl, 4);
+        Assert.InRange(DifficultyController.ammoIncreaseItvl, 0.73f, 0.74f);
         Assert.True(DifficultyController.heliSpeed > 1500f && DifficultyController.bomberSpeed > 2250f && DifficultyController.parachuteSpeed < -6f);
         Assert.False(Sounding("ambientStress"));
         WaitFor(() => Sounding("ambientStress"), 30);
@@ -121,6 +126,7 @@ public class RuleTests : Playing
         Assert.Equal(2500f, DifficultyController.heliSpeed);
         Assert.Equal(3500f, DifficultyController.bomberSpeed);
         Assert.Equal(-20f, DifficultyController.parachuteSpeed);
+        Assert.Equal(0.25f, DifficultyController.ammoIncreaseItvl);
     }
 
     [Fact]

@@ -184,7 +184,7 @@ public class AimTouch : MonoBehaviour
                     }
                     else
                     {
-                        angleTmp = Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, ((int) (- (MIN_ANGLE + ((MAX_ANGLE - MIN_ANGLE) * ((Input.GetTouch(i).position.x + (float)offsetHelp) - aimX1) / ((aimX2 - aimX1) * (float)scrollSensitivity)))))));
+                        angleTmp = Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, ((int) (- (MIN_ANGLE + ((MAX_ANGLE - MIN_ANGLE) * (0.5f + ((Input.GetTouch(i).position.x + (float)offsetHelp) - (aimX1 + aimX2) * 0.5f) / ((aimX2 - aimX1) * (float)scrollSensitivity))))))));
                         ANGLE = Mathf.Lerp(ANGLE, Convert.ToSingle(angleTmp), 10 * Time.deltaTime);
                     }
                     
@@ -192,6 +192,7 @@ public class AimTouch : MonoBehaviour
                     lastAimXTime = (int)Time.time;
                     this.setStickPosition(Input.GetTouch(i).position.x + (float)offsetHelp, Input.GetTouch(i).position.y);
                     
+                    this.setJoyOn();
                     isTouched = true;
                 }
                 if (Input.GetTouch(i).phase.Equals(TouchPhase.Began))

@@ -113,7 +113,7 @@ public class FireTouch : MonoBehaviour
                 {
                     aimX1 = Screen.width * transform.position.x - guiTxt.pixelInset.width * 0.5f;
                     aimX2 = (float)aimX1 + guiTxt.pixelInset.width;
-                    if ((Input.GetTouch(i).position.x > (float)aimX1 && ((Input.GetTouch(i).position.x < (float)aimX2 && (Input.GetTouch(i).position.y < (Screen.width * 0.5))))))
+                    if ((Input.GetTouch(i).position.x > (float)aimX1 && ((Input.GetTouch(i).position.x < (float)aimX2 && (Input.GetTouch(i).position.y < (Screen.height * 0.5))))))
                     {
                         if (Input.GetTouch(i).phase.Equals(TouchPhase.Began))
                         {
@@ -138,7 +138,7 @@ public class FireTouch : MonoBehaviour
             this.fire();
             this.setFireOn();
 		}
-        else
+        else if (!isTouched)
         {
             this.setFireOff();
         }

@@ -26,7 +26,7 @@ public class CameraFollow : MonoBehaviour {
 		goalPos = followTransform.position + followTransform.TransformDirection(offset);
 
 		transform.position = Vector3.Lerp (transform.position, goalPos, Time.deltaTime * moveSpeed);
-		transform.rotation = Quaternion.Lerp (transform.rotation, followTransform.rotation, Time.deltaTime * moveSpeed);
+		transform.rotation = Quaternion.Lerp (transform.rotation, followTransform.rotation, Time.deltaTime * turnSpeed);
 
 	}
 }

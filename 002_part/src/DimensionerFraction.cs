@@ -59,7 +59,7 @@ public class  DimensionerFraction: MonoBehaviour {
           txt.pixelInset = new Rect(-dimension*0.5f, 
 								     -(HW_RATIO)*dimension*0.5f, 
 								     dimension, 
-									 dimension);
+									 (HW_RATIO)*dimension);
 		}
 		smaller = true;
 		}

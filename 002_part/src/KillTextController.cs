@@ -41,6 +41,8 @@ public class KillTextController : MonoBehaviour {
 			txt.font = TextScaler.fontArray[s+2];
 			txt.material = TextScaler.ptMatArray[s+2];
 		}
+		txt.material = new Material(txt.material);
+		c = txt.material.color;
 		if (txt.text == "CRUEL")
 		{
 			c = txt.material.color;

@@ -214,6 +214,7 @@ public class PausePresenter : MonoBehaviour {
 	
 	public void fadeIn() {
 		fadingIn = true;
+		fadingOut = false;
 		fadingCounter = 0;
 		extraDelay = 0;
 		lastTime = 0;

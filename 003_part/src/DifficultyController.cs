@@ -163,7 +163,7 @@ public class DifficultyController : MonoBehaviour {
         ammoTimeCounter += Time.deltaTime;
         if (ammoTimeCounter > AMMO_ITVL_RAMP_TIME)
         {
-            ammoIncreaseItvl = INIT_AMMO_ITVL * (ammoTimeCounter - AMMO_ITVL_RAMP_TIME) / (270.0f - AMMO_ITVL_RAMP_TIME);
+            ammoIncreaseItvl = INIT_AMMO_ITVL - (INIT_AMMO_ITVL - MIN_AMMO_ITVL) * (ammoTimeCounter - AMMO_ITVL_RAMP_TIME) / (270.0f - AMMO_ITVL_RAMP_TIME);
             ammoIncreaseItvl = Mathf.Max(ammoIncreaseItvl, MIN_AMMO_ITVL);
         }
     }
@@ -229,7 +229,7 @@ public class DifficultyController : MonoBehaviour {
     {
         if (Time.time - startTime > T0_BOMB_PERC)
         {
-            bomberPerc = INIT_BOMB_PERC + FINAL_BOMB_PERC * Mathf.Min(1.0f, (Time.time - startTime) / (DUR_BOMB_PERC - T0_BOMB_PERC));
+            bomberPerc = INIT_BOMB_PERC + FINAL_BOMB_PERC * Mathf.Min(1.0f, (Time.time - startTime - T0_BOMB_PERC) / DUR_BOMB_PERC);
         }
     }
 }

@@ -351,7 +351,13 @@ public class GameSound : MonoBehaviour
 				multiplierSource.Stop ();
 			}
 			
-			multiplierSource.clip = multiplierUpClip4;
+			if (multiplierLevel <= 2) {
+				multiplierSource.clip = multiplierUpClip2;
+			} else if (multiplierLevel == 3) {
+				multiplierSource.clip = multiplierUpClip3;
+			} else {
+				multiplierSource.clip = multiplierUpClip4;
+			}
             
 			multiplierSource.Play ();
 		}

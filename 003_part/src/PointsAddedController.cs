@@ -42,6 +42,7 @@ public class PointsAddedController : MonoBehaviour
 			txt.font = TextScaler.fontArray[s + 2];
 			txt.material = TextScaler.ptMatArray[s + 2];
 		}
+		txt.material = new Material(txt.material);
 		
 		//negative values are tinted red, positive ones yellow
 		if (txt.text[0] == '-')

@@ -247,7 +247,7 @@ public class SoldierController : MonoBehaviour {
                     GameObject canhao = GameObject.Find("canhao");
 
                     Vector3 t = canhao.transform.position;
-                    float angle = Vector3.Angle(this.transform.position, canhao.transform.position);
+                    float angle = Vector3.Angle(t - this.transform.position, this.transform.forward);
 
                     if (this.transform.position.x < canhao.transform.position.x) {
                         if (this.transform.position.z < canhao.transform.position.z) {

@@ -61,6 +61,7 @@ public class TextScaler : MonoBehaviour {
             gt.font = fontArray[s + 2];
             gt.material = fontArray[s + 2].material;
         }
+        gt.material = new Material(gt.material);
         gt.material.color = c;
     }//ChooseFont
 }
