@@ -28,9 +28,9 @@ public class MenuTests : Playing
         Start();
         Do("click Play");
         Assert.Equal("p1full", Texture("TutorialScreen"));
-        Do("click TutorialScreen");
+        Do("wait 5", "click TutorialScreen", "wait 2");
         Assert.Equal("p2full", Texture("TutorialScreen"));
-        Do("wait 6.1");
+        Do("wait 4.1");
         Assert.False(Shown("TutorialScreen"));
         Assert.True(Shown("Loading"));
         Assert.Equal("level Scene1_filetes", Do("wait 1"));
@@ -135,6 +135,9 @@ public class MenuTests : Playing
 
         Do("touch 902 589 began", "wait 0.5");
         Assert.Equal(0f, Time.timeScale);
+        // The hidden Exit and sound toggle behind the pause screen take no touch.
+        Assert.DoesNotContain("quit", Do("touch 480 160 began", "touch 57 589 began"));
+        Assert.True(Config.sound);
         Do("touch 480 352 began", "wait 2");
         Assert.Equal(1f, Time.timeScale);
     }

@@ -121,7 +121,7 @@ public class RuleTests : Playing
         WaitFor(() => Sounding("ambientStress"), 30);
         Assert.InRange(DifficultyController.timeCounter, 120f, 120.2f);
         Assert.Equal(0.5f * 0.85f, DifficultyController.planeItvl, 4);
-        Assert.Equal(1f, DifficultyController.bomberPerc);
+        Assert.Equal(0f, DifficultyController.bomberPerc);
         Do("wait 200");
         Assert.Equal(2500f, DifficultyController.heliSpeed);
         Assert.Equal(3500f, DifficultyController.bomberSpeed);

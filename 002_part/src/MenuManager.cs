@@ -269,6 +269,7 @@ public class MenuManager : MonoBehaviour
 	public static void increaseTutorialStep()
 	{
 		tutStep++;					
+		tutStepTrigger = 0.0f;
 		switch(tutStep)
 		{
 			case 0:

@@ -147,7 +147,7 @@ public class PausePresenter : MonoBehaviour {
 					} else if (pauseMainMenu.guiTexture.HitTest (Input.GetTouch(i).position, Camera.main)) {
 						doMainMenu();
 						
-					} else if (pauseExit.guiTexture.HitTest (Input.GetTouch(i).position, Camera.main)) {
+					} else if (pauseExit.guiTexture.enabled && pauseExit.guiTexture.HitTest (Input.GetTouch(i).position, Camera.main)) {
 						doExit();
 						
 					}

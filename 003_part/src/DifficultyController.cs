@@ -199,7 +199,7 @@ public class DifficultyController : MonoBehaviour {
         {
             planeItvl = FINAL_PLANE_INTERVAL * 0.85f;
         }
-        bomberPerc = 1.0f;
+        bomberPerc = 0.0f;
     }
 
     void startBombWave()

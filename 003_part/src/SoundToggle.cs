@@ -20,7 +20,7 @@ public class SoundToggle : MonoBehaviour {
         for (int i = 0; i < Input.touchCount; i++) {
             Touch currentTouch = Input.GetTouch(i);
             if (currentTouch.phase == TouchPhase.Began) {
-                if (this.guiTexture.HitTest(Input.GetTouch(i).position, Camera.main)) {
+                if (this.guiTexture.enabled && this.guiTexture.HitTest(Input.GetTouch(i).position, Camera.main)) {
                     if (!Score.isShowingScore()) {
                         toggleSound();
                     }
