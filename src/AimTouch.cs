@@ -22,24 +22,24 @@ public class AimTouch : MonoBehaviour
     public GUITexture fire;
     public GUITexture fireOn;
     public GameObject stickObj;
-    public object joyCenterXFraction;
-    public object joyCenterYFraction;
+    public float joyCenterXFraction;
+    public float joyCenterYFraction;
     public bool isScrolling = false;
 	
     public GameObject cannon;
     public Vector3 cannonCenter;
     
-    public  object scrollSensitivity;
+    public  float scrollSensitivity;
     public  bool mobileVersion = false;
     public  bool isTouched = false;
     public  static float aimX1 = - 35.00f;
     public  static float aimX2 = - 17.50f;
     public  static float aimY1 = 5.00f;
     public  static float aimY2 = 25.00f;
-    public  object angleTmp;
-    public  object xbound1;
-    public  object xbound2;
-    public  object offsetHelp;
+    public  float angleTmp;
+    public  float xbound1;
+    public  float xbound2;
+    public  float offsetHelp;
     public  int lastAimX = 0;
     public  int lastAimXTime = 0;
     public static int MAX_ANGLE = 66;
@@ -51,11 +51,11 @@ public class AimTouch : MonoBehaviour
     public static  object initSwipePoint;
     public float ptrXOffset;
     public float ptrYOffset;
-    public  object joyAngle;
+    public  float joyAngle;
     public Vector3 pos;
     public virtual void Start()
     {
-        guiTxt = (GUITexture) ((Component)(this)).GetComponent(typeof(GUITexture));
+        guiTxt = (GUITexture) GetComponent(typeof(GUITexture));
         joyOff = guiTxt;
         GameObject joyAreaObj = GameObject.Find("JoyArea");
         joyOffReal = (GUITexture) joyAreaObj.GetComponent(typeof(GUITexture));
@@ -65,14 +65,14 @@ public class AimTouch : MonoBehaviour
         joyStick = (GUITexture) joyStickGameObj.GetComponent(typeof(GUITexture));
         joyCenterXFraction = joyStickGameObj.transform.position.x;
         joyCenterYFraction = joyStickGameObj.transform.position.y;
-        stickObj = (GameObject.Find("JoyStick") as GameObject);
+        stickObj = GameObject.Find("JoyStick");
         GameObject fireAreaObj = GameObject.Find("FireArea");
         fire = (GUITexture) fireAreaObj.GetComponent(typeof(GUITexture));
         GameObject firePressedObj = GameObject.Find("FireAreaPressed");
         fireOn = (GUITexture) firePressedObj.GetComponent(typeof(GUITexture));
         this.mobileVersion = ((Application.platform == RuntimePlatform.IPhonePlayer) || (Application.platform == RuntimePlatform.Android));
-        cannon = (GameObject.Find("canhao") as GameObject);
-        cannonCenter = Camera.main.WorldToScreenPoint(cannon.transform.position + new Vector3(((float) (0)), ((float) (5)), ((float) (0))));
+        cannon = GameObject.Find("canhao");
+        cannonCenter = Camera.main.WorldToScreenPoint(cannon.transform.position + new Vector3(0, 5, 0));
         float screenW = Screen.width;
         float screenH = Screen.height;
         if ((screenW / screenH >= 1.55f))
@@ -108,8 +108,8 @@ public class AimTouch : MonoBehaviour
     {
         if ((!this.on))
         {
-            ((Behaviour)(this.joyOff)).enabled = false;
-            ((Behaviour)(this.joyOn)).enabled = true;
+            this.joyOff.enabled = false;
+            this.joyOn.enabled = true;
             this.on = true;
         }
     }
@@ -118,31 +118,31 @@ public class AimTouch : MonoBehaviour
     {
         if (this.on)
         {
-            ((Behaviour)(this.joyOff)).enabled = true;
-            ((Behaviour)(this.joyOn)).enabled = false;
+            this.joyOff.enabled = true;
+            this.joyOn.enabled = false;
             this.on = false;
         }
     }
     
     public virtual void hideAllControlsIfNeeded()
     {
-        if (((Behaviour)(this.joyOff)).enabled){
-            ((Behaviour)(this.joyOff)).enabled = false;
+        if (this.joyOff.enabled){
+            this.joyOff.enabled = false;
         }
-        if (((Behaviour)(this.joyOffReal)).enabled){
-            ((Behaviour)(this.joyOffReal)).enabled = false;
+        if (this.joyOffReal.enabled){
+            this.joyOffReal.enabled = false;
         }
-        if (((Behaviour)(this.joyOn)).enabled){
-            ((Behaviour)(this.joyOn)).enabled = false;
+        if (this.joyOn.enabled){
+            this.joyOn.enabled = false;
         }
-        if (((Behaviour)(this.joyStick)).enabled){
-            ((Behaviour)(this.joyStick)).enabled = false;
+        if (this.joyStick.enabled){
+            this.joyStick.enabled = false;
         }
-        if (((Behaviour)(this.fire)).enabled){
-            ((Behaviour)(this.fire)).enabled = false;
+        if (this.fire.enabled){
+            this.fire.enabled = false;
         }
-        if (((Behaviour)(this.fireOn)).enabled){
-            ((Behaviour)(this.fireOn)).enabled = false;
+        if (this.fireOn.enabled){
+            this.fireOn.enabled = false;
         }
     }
     
@@ -166,31 +166,31 @@ public class AimTouch : MonoBehaviour
         for (int i = 0; i < Input.touchCount; i ++)
         {
             xbound1 = Screen.width * transform.position.x - guiTxt.pixelInset.width * 0.5f;
-            xbound2 = (float)xbound1 + guiTxt.pixelInset.width;
+            xbound2 = xbound1 + guiTxt.pixelInset.width;
             aimX1 = Screen.width * transform.position.x - guiTxt.pixelInset.width * 0.15f;
             aimX2 = aimX1 + guiTxt.pixelInset.width * 0.30f;
             offsetHelp = (aimX2 - aimX1) * 0.5f;
-            aimX1 = (aimX1 + (float)offsetHelp);
-            aimX2 = (aimX2 + (float)offsetHelp);
+            aimX1 = (aimX1 + offsetHelp);
+            aimX2 = (aimX2 + offsetHelp);
             
-            if ((Input.GetTouch(i).position.x > (float)xbound1 && (Input.GetTouch(i).position.x < (float)xbound2 && (Input.GetTouch(i).position.y - Screen.height * transform.position.y < (Screen.height * 0.5)))))
+            if ((Input.GetTouch(i).position.x > xbound1 && (Input.GetTouch(i).position.x < xbound2 && (Input.GetTouch(i).position.y - Screen.height * transform.position.y < (Screen.height * 0.5)))))
             {
                 if (!Input.GetTouch(i).phase.Equals(TouchPhase.Began))
                 {
                     if (INCREMENTAL_CONTROL)
                     {
-                        joyAngle = - (MIN_ANGLE + ((MAX_ANGLE - MIN_ANGLE) * ((Input.GetTouch(i).position.x + (float)offsetHelp) - aimX1) / (aimX2 - aimX1)));
-                        ANGLE = Mathf.Max(((float) (MIN_ANGLE)), Mathf.Min(((float) (MAX_ANGLE)), (ANGLE + (Mathf.Sign((float)joyAngle) * incSpeed * Time.deltaTime))));
+                        joyAngle = - (MIN_ANGLE + ((MAX_ANGLE - MIN_ANGLE) * ((Input.GetTouch(i).position.x + offsetHelp) - aimX1) / (aimX2 - aimX1)));
+                        ANGLE = Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, (ANGLE + (Mathf.Sign(joyAngle) * incSpeed * Time.deltaTime))));
                     }
                     else
                     {
-                        angleTmp = Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, ((int) (- (MIN_ANGLE + ((MAX_ANGLE - MIN_ANGLE) * (0.5f + ((Input.GetTouch(i).position.x + (float)offsetHelp) - (aimX1 + aimX2) * 0.5f) / ((aimX2 - aimX1) * (float)scrollSensitivity))))))));
-                        ANGLE = Mathf.Lerp(ANGLE, Convert.ToSingle(angleTmp), 10 * Time.deltaTime);
+                        angleTmp = Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, ((int) (- (MIN_ANGLE + ((MAX_ANGLE - MIN_ANGLE) * (0.5f + ((Input.GetTouch(i).position.x + offsetHelp) - (aimX1 + aimX2) * 0.5f) / ((aimX2 - aimX1) * scrollSensitivity))))))));
+                        ANGLE = Mathf.Lerp(ANGLE, angleTmp, 10 * Time.deltaTime);
                     }
                     
                     lastAimX = (int)(Input.GetTouch(i).position.x);
                     lastAimXTime = (int)Time.time;
-                    this.setStickPosition(Input.GetTouch(i).position.x + (float)offsetHelp, Input.GetTouch(i).position.y);
+                    this.setStickPosition(Input.GetTouch(i).position.x + offsetHelp, Input.GetTouch(i).position.y);
                     
                     this.setJoyOn();
                     isTouched = true;
@@ -214,7 +214,7 @@ public class AimTouch : MonoBehaviour
         
         if ((Mathf.Abs(Input.GetAxis("Horizontal")) > 0))
         {
-            ANGLE = Mathf.Max(((float) (MIN_ANGLE)), Mathf.Min(((float) (MAX_ANGLE)), (ANGLE + (- (Input.GetAxis("Horizontal")) * 0.2f * incSpeed * Time.deltaTime))));
+            ANGLE = Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, (ANGLE + (- (Input.GetAxis("Horizontal")) * 0.2f * incSpeed * Time.deltaTime))));
             this.setJoyOn();
             isScrolling = true;
         }
@@ -287,7 +287,7 @@ public class AimTouch : MonoBehaviour
                 {
                     initialANGLE = ANGLE;
                 }
-                targetANGLE = Mathf.Max(((float) (MIN_ANGLE)), Mathf.Min(((float) (MAX_ANGLE)), (- (Mathf.Atan2(ptrXOffset, ptrYOffset)) * Mathf.Rad2Deg)));
+                targetANGLE = Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, (- (Mathf.Atan2(ptrXOffset, ptrYOffset)) * Mathf.Rad2Deg)));
                 if (Input.GetTouch(i).phase.Equals(TouchPhase.Ended))
                 {
                     pendingShot = true;
@@ -297,7 +297,7 @@ public class AimTouch : MonoBehaviour
             {
                 if (Input.GetTouch(i).phase.Equals(TouchPhase.Ended))
                 {
-                    queuedTANGLES.Push(Mathf.Max(((float) (MIN_ANGLE)), Mathf.Min(((float) (MAX_ANGLE)), (- (Mathf.Atan2(ptrXOffset, ptrYOffset)) * Mathf.Rad2Deg))));
+                    queuedTANGLES.Push(Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, (- (Mathf.Atan2(ptrXOffset, ptrYOffset)) * Mathf.Rad2Deg))));
                 }
             }
         }
@@ -309,7 +309,7 @@ public class AimTouch : MonoBehaviour
         {
             ptrXOffset = Input.mousePosition.x - cannonCenter.x;
             ptrYOffset = Input.mousePosition.y - cannonCenter.y;
-            ANGLE = Mathf.Max(((float) (MIN_ANGLE)), Mathf.Min(((float) (MAX_ANGLE)), (- (Mathf.Atan2(ptrXOffset, ptrYOffset)) * Mathf.Rad2Deg)));
+            ANGLE = Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, (- (Mathf.Atan2(ptrXOffset, ptrYOffset)) * Mathf.Rad2Deg)));
     	}
     }
     
@@ -322,7 +322,7 @@ public class AimTouch : MonoBehaviour
             if (INCREMENTAL_CONTROL)
             {
                 joyAngle = (- (MIN_ANGLE + ((MAX_ANGLE - MIN_ANGLE) * (Input.mousePosition.x - aimX1) / (aimX2 - aimX1))));
-                ANGLE = Mathf.Max(((float) (MIN_ANGLE)), Mathf.Min(((float) (MAX_ANGLE)), (ANGLE + (Mathf.Sign((float)joyAngle) * incSpeed * Time.deltaTime))));
+                ANGLE = Mathf.Max(MIN_ANGLE, Mathf.Min(MAX_ANGLE, (ANGLE + (Mathf.Sign(joyAngle) * incSpeed * Time.deltaTime))));
             }
             else
             {
@@ -333,10 +333,10 @@ public class AimTouch : MonoBehaviour
         }
     }
     
-    public virtual void setStickPosition(object xPos, object yPos)
+    public virtual void setStickPosition(float xPos, float yPos)
     {
         float stickWidth = stickObj.guiTexture.pixelInset.width;
-        float stickX = (-stickWidth / 2) + ((Mathf.Min(aimX2, (Mathf.Max(((float) (xPos)), aimX1)))) - ((((float)(aimX2 + aimX1))) / 2));
+        float stickX = (-stickWidth / 2) + ((Mathf.Min(aimX2, (Mathf.Max(xPos, aimX1)))) - ((aimX2 + aimX1) / 2));
         Rect inset = stickObj.guiTexture.pixelInset;
         inset.x = stickX;
         stickObj.guiTexture.pixelInset = inset;

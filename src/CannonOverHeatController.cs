@@ -25,21 +25,21 @@ public class CannonOverHeatController : MonoBehaviour
     
     public virtual void Start()
     {
-        mguiText = (((GUIText) ((Component)(this)).GetComponent(typeof(GUIText))) as GUIText);
-        GameObject partObj = (GameObject.Find("canhaoOverlay/canhaoBase/baseFrente/baseGrande1") as GameObject);
+        mguiText = (GUIText) GetComponent(typeof(GUIText));
+        GameObject partObj = GameObject.Find("canhaoOverlay/canhaoBase/baseFrente/baseGrande1");
         cannonMaterial = partObj.renderer.material;
-        partObj = (GameObject.Find("canhaoOverlay/canhaoBase/baseFrente/basePequena") as GameObject);
+        partObj = GameObject.Find("canhaoOverlay/canhaoBase/baseFrente/basePequena");
         cannonMaterial2 = partObj.renderer.material;
-        partObj = (GameObject.Find("canhaoOverlay/canhaoBase/baseTraseira/baseGrande2") as GameObject);
+        partObj = GameObject.Find("canhaoOverlay/canhaoBase/baseTraseira/baseGrande2");
         cannonMaterial3 = partObj.renderer.material;
-        partObj = (GameObject.Find("canhaoOverlay/canhaoPontaJ1/canhaoPontaJ2/canhaoBase 1") as GameObject);
+        partObj = GameObject.Find("canhaoOverlay/canhaoPontaJ1/canhaoPontaJ2/canhaoBase 1");
         cannonMaterial4 = partObj.renderer.material;
-        partObj = (GameObject.Find("canhaoOverlay/canhaoPontaJ1/canhaoPontaJ2/canhaoBase 1/canhaoMeio") as GameObject);
+        partObj = GameObject.Find("canhaoOverlay/canhaoPontaJ1/canhaoPontaJ2/canhaoBase 1/canhaoMeio");
         cannonMaterial5 = partObj.renderer.material;
-        partObj = (GameObject.Find("canhaoOverlay/canhaoPontaJ1/canhaoPontaJ2/canhaoBase 1/canhaoMeio/canhaoPonta") as GameObject);
+        partObj = GameObject.Find("canhaoOverlay/canhaoPontaJ1/canhaoPontaJ2/canhaoBase 1/canhaoMeio/canhaoPonta");
         cannonMaterial6 = partObj.renderer.material;
         GameObject godObj = GameObject.Find("God");
-        gameSoundScript = (((GameSound) godObj.GetComponent(typeof(GameSound))) as GameSound);
+        gameSoundScript = (GameSound) godObj.GetComponent(typeof(GameSound));
     }
     
     public virtual void Main()
@@ -78,9 +78,9 @@ public class CannonOverHeatController : MonoBehaviour
         lastAmmoCount = ammoCount;
     }
     
-    public virtual void setBuffer(object ammo)
+    public virtual void setBuffer(int ammo)
     {
-        this.ammoCount = ((int) (ammo));
+        this.ammoCount = ammo;
         if ((this.ammoCount < 6))
         {
             talpha = (1 - (((float) (ammoCount)) / 6));

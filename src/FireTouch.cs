@@ -6,8 +6,8 @@ public class FireTouch : MonoBehaviour
 {
     public Transform missilePrefab;
     public int missileSpeed = 400000;
-    public Vector3 missileOffset = new Vector3(((float) (- 14)), ((float) (0)), ((float) (0)));
-    public Vector3 missileRotationOffset = new Vector3(((float) (0)), ((float) (0)), 90f);
+    public Vector3 missileOffset = new Vector3(-14, 0, 0);
+    public Vector3 missileRotationOffset = new Vector3(0, 0, 90f);
     public GUITexture guiTxt;
     public GUIText cannonOverheatTitleText;
     public CannonOverHeatController cannonOverheatTitleScript;
@@ -22,8 +22,8 @@ public class FireTouch : MonoBehaviour
     public Transform cannonOverlayTransform;
     public bool mobileVersion = false;
     public bool isTouched = false;
-    public object aimX1;
-    public object aimX2;
+    public float aimX1;
+    public float aimX2;
     public int MAX_AMMO = 10;
     public int ammoCount;
     public float lastAmmoIncreaseTime;
@@ -37,15 +37,15 @@ public class FireTouch : MonoBehaviour
     
     public virtual void Start()
     {
-        GameObject overheatObj = (GameObject.Find("CannonOverHeating") as GameObject);
+        GameObject overheatObj = GameObject.Find("CannonOverHeating");
         cannonOverheatText = (GUIText) overheatObj.GetComponent(typeof(GUIText));
         cannonOverheatScript = (CannonOverHeatController) overheatObj.GetComponent(typeof(CannonOverHeatController));
-        guiTxt = (GUITexture) ((Component)(this)).GetComponent(typeof(GUITexture));
+        guiTxt = (GUITexture) GetComponent(typeof(GUITexture));
         fireOff = guiTxt;
         GameObject firePressedObj = GameObject.Find("FireAreaPressed");
         fireOn = (GUITexture) firePressedObj.GetComponent(typeof(GUITexture));
         GameObject godObj = GameObject.Find("God");
-        gameSoundScript = (((GameSound) godObj.GetComponent(typeof(GameSound))) as GameSound);
+        gameSoundScript = (GameSound) godObj.GetComponent(typeof(GameSound));
         cannonTipTransform = GameObject.Find("canhao/canhaoPontaJ1").transform;
         cannonTransform = GameObject.Find("canhao").transform;
         cannonOverlayTransform = GameObject.Find("canhaoOverlay").transform;
@@ -56,11 +56,11 @@ public class FireTouch : MonoBehaviour
     
     public virtual void preInitShot()
     {
-        Transform myMissile = ((Transform) (GameObject.Instantiate(((UnityEngine.Object) (this.missilePrefab)), ((cannonTipTransform.position + cannonTipTransform.TransformDirection(this.missileOffset))), Quaternion.identity))) as Transform;
+        Transform myMissile = (Transform) GameObject.Instantiate(this.missilePrefab, cannonTipTransform.position + cannonTipTransform.TransformDirection(this.missileOffset), Quaternion.identity);
         myMissile.rigidbody.AddForce(cannonTipTransform.right * ((-10 * this.missileSpeed)));
         myMissile.rotation = cannonTipTransform.rotation;
         myMissile.Rotate(this.missileRotationOffset);
-        MissileController missileScript = ((MissileController) (myMissile.gameObject.GetComponent(typeof(MissileController))));
+        MissileController missileScript = (MissileController) myMissile.gameObject.GetComponent(typeof(MissileController));
         missileScript.setFake(true);
     }
     
@@ -84,8 +84,8 @@ public class FireTouch : MonoBehaviour
     {
         if ((!Score.isShowingScore() && (!this.on)))
         {
-            ((Behaviour)(this.fireOff)).enabled = false;
-            ((Behaviour)(this.fireOn)).enabled = true;
+            this.fireOff.enabled = false;
+            this.fireOn.enabled = true;
             this.on = true;
         }
     }
@@ -94,8 +94,8 @@ public class FireTouch : MonoBehaviour
     {
         if ((!Score.isShowingScore() && this.on))
         {
-            ((Behaviour)(this.fireOff)).enabled = true;
-            ((Behaviour)(this.fireOn)).enabled = false;
+            this.fireOff.enabled = true;
+            this.fireOn.enabled = false;
             this.on = false;
         }
     }
@@ -112,8 +112,8 @@ public class FireTouch : MonoBehaviour
                 if ((Time.timeScale > 0))
                 {
                     aimX1 = Screen.width * transform.position.x - guiTxt.pixelInset.width * 0.5f;
-                    aimX2 = (float)aimX1 + guiTxt.pixelInset.width;
-                    if ((Input.GetTouch(i).position.x > (float)aimX1 && ((Input.GetTouch(i).position.x < (float)aimX2 && (Input.GetTouch(i).position.y < (Screen.height * 0.5))))))
+                    aimX2 = aimX1 + guiTxt.pixelInset.width;
+                    if ((Input.GetTouch(i).position.x > aimX1 && ((Input.GetTouch(i).position.x < aimX2 && (Input.GetTouch(i).position.y < (Screen.height * 0.5))))))
                     {
                         if (Input.GetTouch(i).phase.Equals(TouchPhase.Began))
                         {
@@ -206,7 +206,7 @@ public class FireTouch : MonoBehaviour
             auxV.x = this.missileOffset.x * Mathf.Sin((Mathf.Deg2Rad * AimTouch.ANGLE));
             auxV.y = -this.missileOffset.x * Mathf.Cos((Mathf.Deg2Rad * AimTouch.ANGLE));
             auxV.z = 0;
-            Transform myMissile = ((Transform) (GameObject.Instantiate(((UnityEngine.Object) (this.missilePrefab)), ((cannonTipTransform.position + auxV)), Quaternion.identity))) as Transform;
+            Transform myMissile = (Transform) GameObject.Instantiate(this.missilePrefab, cannonTipTransform.position + auxV, Quaternion.identity);
             myMissile.rigidbody.AddForce(auxV / missileOffset.x * (this.missileSpeed * -1));
             myMissile.rotation = cannonTipTransform.rotation;
             myMissile.Rotate(this.missileRotationOffset);
