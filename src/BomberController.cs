@@ -141,7 +141,7 @@ public class BomberController : MonoBehaviour {
 
     void adjustParatrooper(Transform t)
     {
-        t.Rotate((float)0.0f, (float)180.0f, (float)0.0f);
+        t.Rotate(0.0f, 180.0f, 0.0f);
         t.localScale = SOLDIER_INSIDE_SCALE;
     }
 

@@ -37,9 +37,9 @@ public class PlaneGenerator : MonoBehaviour {
 
 	private void createBogusHeliToSpeedUp() {
 		Transform h  = generateHeli(false); // don't generate a soldier
-        HelicopterController cc = (HelicopterController) h.gameObject.GetComponent<HelicopterController>();
+        HelicopterController cc = h.gameObject.GetComponent<HelicopterController>();
         cc.decon();
-        cc.explode( (BoxCollider) h.gameObject.GetComponent<BoxCollider>() );
+        cc.explode( h.gameObject.GetComponent<BoxCollider>() );
         Destroy(h.gameObject);
     }
 
@@ -159,7 +159,7 @@ public class PlaneGenerator : MonoBehaviour {
         foreach (Transform child in trans) {
 			if (child) {
 				setInnerKinematic(child); // recursively loop inside
-				body = (Rigidbody) child.GetComponent<Rigidbody>();
+				body = child.GetComponent<Rigidbody>();
 				if(body) {
                     body.isKinematic = true;
                     body.useGravity = false;
@@ -173,11 +173,11 @@ public class PlaneGenerator : MonoBehaviour {
         
         foreach (Transform child in trans) {
             removeRigidBodiesAndColliders(child); // recursively loop inside         
-          	body = (Rigidbody) child.GetComponent<Rigidbody>();
+          	body = child.GetComponent<Rigidbody>();
             if(body) {
                 Destroy(body);
             }  
-    		col = (Collider) child.GetComponent<Collider>();            
+    		col = child.GetComponent<Collider>();            
             if(col) {
                 Destroy(col);
             } 

@@ -252,81 +252,47 @@ public class ResultPresenter : MonoBehaviour {
 	public void hideAllOtherGUILayers()
 	{
 		//Hide
-		GameObject obj = GameObject.Find("MultiplierBg");
-		GUITexture g = obj.GetComponent<GUITexture>();
-		g.enabled = false;
+		GameObject.Find("MultiplierBg").GetComponent<GUITexture>().enabled = false;
 		
-		GameObject obj3 = GameObject.Find("MultiplierTens");
-		GUITexture g3 = obj3.GetComponent<GUITexture>();
-		g3.enabled = false;
+		GameObject.Find("MultiplierTens").GetComponent<GUITexture>().enabled = false;
 		
-		GameObject obj4 = GameObject.Find("MultiplierUnits");
-		GUITexture g4 = obj4.GetComponent<GUITexture>();
-		g4.enabled = false;
+		GameObject.Find("MultiplierUnits").GetComponent<GUITexture>().enabled = false;
 		
-		GameObject obj5 = GameObject.Find("MultiplierX");
-		GUITexture g5= obj5.GetComponent<GUITexture>();
-		g5.enabled = false;
+		GameObject.Find("MultiplierX").GetComponent<GUITexture>().enabled = false;
 
-		GameObject obj6 = GameObject.Find("ScoreBg");
-		GUITexture g6 = obj6.GetComponent<GUITexture>();
-		g6.enabled = false;
+		GameObject.Find("ScoreBg").GetComponent<GUITexture>().enabled = false;
 		
 		//hide score stuff
 
-		GameObject obj14 = GameObject.Find("ScoreHThousands");
-		GUITexture g14 = obj14.GetComponent<GUITexture>();
-		g14.enabled = false;
+		GameObject.Find("ScoreHThousands").GetComponent<GUITexture>().enabled = false;
 
-		GameObject obj15 = GameObject.Find("ScoreTThousands");
-		GUITexture g15 = obj15.GetComponent<GUITexture>();
-		g15.enabled = false;
+		GameObject.Find("ScoreTThousands").GetComponent<GUITexture>().enabled = false;
 
-		GameObject obj16 = GameObject.Find("ScoreThousands");
-		GUITexture g16 = obj16.GetComponent<GUITexture>();
-		g16.enabled = false;
+		GameObject.Find("ScoreThousands").GetComponent<GUITexture>().enabled = false;
 
-		GameObject obj17 = GameObject.Find("ScoreHundreds");
-		GUITexture g17 = obj17.GetComponent<GUITexture>();
-		g17.enabled = false;
+		GameObject.Find("ScoreHundreds").GetComponent<GUITexture>().enabled = false;
 
-		GameObject obj18 = GameObject.Find("ScoreTens");
-		GUITexture g18 = obj18.GetComponent<GUITexture>();
-		g18.enabled = false;
+		GameObject.Find("ScoreTens").GetComponent<GUITexture>().enabled = false;
 
-		GameObject obj19 = GameObject.Find("ScoreUnits");
-		GUITexture g19 = obj19.GetComponent<GUITexture>();
-		g19.enabled = false;
+		GameObject.Find("ScoreUnits").GetComponent<GUITexture>().enabled = false;
 		
 		//hide joy
-		GameObject obj30 = GameObject.Find("FireArea");
-		GUITexture g30 = obj30.GetComponent<GUITexture>();
-		g30.enabled = false;
+		GameObject.Find("FireArea").GetComponent<GUITexture>().enabled = false;
 		
 		//hide joy
-		GameObject obj31 = GameObject.Find("FireAreaPressed");
-		GUITexture g31 = obj31.GetComponent<GUITexture>();
-		g31.enabled = false;
+		GameObject.Find("FireAreaPressed").GetComponent<GUITexture>().enabled = false;
 
 		//hide joy
-		GameObject obj32 = GameObject.Find("JoyArea");
-		GUITexture g32 = obj32.GetComponent<GUITexture>();
-		g32.enabled = false;
+		GameObject.Find("JoyArea").GetComponent<GUITexture>().enabled = false;
 		
 		//hide joy
-		GameObject obj33 = GameObject.Find("JoyAreaLogic");
-		GUITexture g33 = obj33.GetComponent<GUITexture>();
-		g33.enabled = false;
+		GameObject.Find("JoyAreaLogic").GetComponent<GUITexture>().enabled = false;
 		
 		//hide joy
-		GameObject obj34 = GameObject.Find("JoyAreaPressed");
-		GUITexture g34 = obj34.GetComponent<GUITexture>();
-		g34.enabled = false;
+		GameObject.Find("JoyAreaPressed").GetComponent<GUITexture>().enabled = false;
 		
 		//hide joy
-		GameObject obj35 = GameObject.Find("JoyStick");
-		GUITexture g35 = obj35.GetComponent<GUITexture>();
-		g35.enabled = false;
+		GameObject.Find("JoyStick").GetComponent<GUITexture>().enabled = false;
 
         pauseButton.GetComponent<GUITexture>().enabled = false;
 
@@ -383,7 +349,7 @@ public class ResultPresenter : MonoBehaviour {
 		bombs = 0;
 		maxMultiplier = 0;
 		
-		Tpoints = (int) Score.getCurrentScore();
+		Tpoints = Score.getCurrentScore();
 		Tsoldiers = Score.soldiersHit;
 		Tparachutes = Score.parachutesHit;
 		Tdoubles = Score.doubleHits;
