@@ -31,12 +31,12 @@ public class BomberController : MonoBehaviour {
     private Rigidbody body;
     private Collider col;
 
-    private Vector3 SOLDIER_INSIDE_TRANSLATE_RIGHT = new Vector3(1.0f,-2.0f,0.0f);
-    private Vector3 SOLDIER_INSIDE_TRANSLATE_LEFT = new Vector3(-1.0f,-2.0f,0.0f);
-    private Vector3 SOLDIER_JUMPED_TRANSLATE = new Vector3(0.0f, 0.0f, 5.0f);
+    private Vector3 BOMB_INSIDE_TRANSLATE_RIGHT = new Vector3(1.0f,-2.0f,0.0f);
+    private Vector3 BOMB_INSIDE_TRANSLATE_LEFT = new Vector3(-1.0f,-2.0f,0.0f);
+    private Vector3 BOMB_DROPPED_TRANSLATE = new Vector3(0.0f, 0.0f, 5.0f);
 
-    private Vector3 SOLDIER_INSIDE_SCALE = new Vector3(0.1f,0.1f,0.1f);
-    private Vector3 SOLDIER_JUMPED_SCALE = new Vector3(0.66f,0.66f,0.66f);
+    private Vector3 BOMB_INSIDE_SCALE = new Vector3(0.1f,0.1f,0.1f);
+    private Vector3 BOMB_DROPPED_SCALE = new Vector3(0.66f,0.66f,0.66f);
 
 	// Use this for initialization
 	void Start () {
@@ -99,13 +99,13 @@ public class BomberController : MonoBehaviour {
         {
             if (directionX > 0)
             {
-                bomb = (Transform)Instantiate(bombPrefab, transform.position + SOLDIER_INSIDE_TRANSLATE_RIGHT, Quaternion.identity);
+                bomb = (Transform)Instantiate(bombPrefab, transform.position + BOMB_INSIDE_TRANSLATE_RIGHT, Quaternion.identity);
             }
             else
             {
-                bomb = (Transform)Instantiate(bombPrefab, transform.position + SOLDIER_INSIDE_TRANSLATE_LEFT, Quaternion.identity);
+                bomb = (Transform)Instantiate(bombPrefab, transform.position + BOMB_INSIDE_TRANSLATE_LEFT, Quaternion.identity);
             }
-            adjustParatrooper(bomb);
+            adjustBomb(bomb);
 
             removeRigidBodiesAndColliders(bomb);
 
@@ -139,10 +139,10 @@ public class BomberController : MonoBehaviour {
         }
     }
 
-    void adjustParatrooper(Transform t)
+    void adjustBomb(Transform t)
     {
         t.Rotate(0.0f, 180.0f, 0.0f);
-        t.localScale = SOLDIER_INSIDE_SCALE;
+        t.localScale = BOMB_INSIDE_SCALE;
     }
 
 	// Update is called once per frame
@@ -187,7 +187,7 @@ public class BomberController : MonoBehaviour {
                             hasDropped = true;
                             bombController = bomb.GetComponent<BombController>();
                             bombController.launch();
-                            bomb.localScale = SOLDIER_JUMPED_SCALE;
+                            bomb.localScale = BOMB_DROPPED_SCALE;
                             bomb.rigidbody.velocity = Vector3.zero;
                             bomb.rigidbody.AddForce((new Vector3(0.0f, 0.0f, Scenario.ACTION_Z) - bomb.transform.position) * DifficultyController.bombSpeed);
                             if (dropX > 0)
@@ -208,7 +208,7 @@ public class BomberController : MonoBehaviour {
                             hasDropped = true;
                             bombController = bomb.GetComponent<BombController>();
                             bombController.launch();
-                            bomb.localScale = SOLDIER_JUMPED_SCALE;
+                            bomb.localScale = BOMB_DROPPED_SCALE;
                             bomb.rigidbody.velocity = Vector3.zero;
                             bomb.rigidbody.AddForce((new Vector3(0.0f, 0.0f, Scenario.ACTION_Z) - bomb.transform.position) * DifficultyController.bombSpeed);
                             if (dropX > 0)

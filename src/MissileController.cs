@@ -28,9 +28,9 @@ public class MissileController : MonoBehaviour
 		return hit;
 	}
 
-	public void setHit (bool lelele)
+	public void setHit (bool h)
 	{
-		hit = lelele;
+		hit = h;
 	}
     
 	public static MissileController getInstance (GameObject go)
