@@ -137,7 +137,7 @@ public class DifficultyController : MonoBehaviour {
 	        {
 	            paraWave = false;
 	            paraWaveTimer = WAVE_DURATION;
-	            WAVE_INTERVAL = Mathf.Max(20.0f, WAVE_INTERVAL - 1.5f);
+	            WAVE_INTERVAL = Mathf.Max(MIN_WAVE_INTERVAL, WAVE_INTERVAL - 1.5f);
                 nextParaWaveTime = Time.time + 2*WAVE_INTERVAL;
                 nextParaWaveCounter = 2 * WAVE_INTERVAL;
 	        }
@@ -149,7 +149,7 @@ public class DifficultyController : MonoBehaviour {
 	        {
 	            bombWave = false;
 	            bombWaveTimer = WAVE_DURATION;
-	            WAVE_INTERVAL = Mathf.Max(20.0f, WAVE_INTERVAL - 1.5f);
+	            WAVE_INTERVAL = Mathf.Max(MIN_WAVE_INTERVAL, WAVE_INTERVAL - 1.5f);
                 nextBombWaveTime = Time.time + 2 * WAVE_INTERVAL;
                 nextBombWaveCounter = 2 * WAVE_INTERVAL;
 	        }

@@ -4,7 +4,7 @@ public class EasyMouse : MonoBehaviour {
 	
 	void OnMouseDown(){
 		
-		MenuManager.beginGame (0);
+		MenuManager.beginGame (Config.SURVIVAL);
 
 	}
 	

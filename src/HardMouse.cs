@@ -4,7 +4,7 @@ public class HardMouse : MonoBehaviour {
 	
 	void OnMouseDown(){
 		
-		MenuManager.beginGame (2);
+		MenuManager.beginGame (Config.HARD);
 
 	}
 	

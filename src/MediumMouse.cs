@@ -4,7 +4,7 @@ public class MediumMouse : MonoBehaviour {
 	
 	void OnMouseDown(){
 		
-		MenuManager.beginGame (1);
+		MenuManager.beginGame (Config.TIME_ATTACK);
 
 	}
 	

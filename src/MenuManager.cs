@@ -257,7 +257,7 @@ public class MenuManager : MonoBehaviour
 				loadingTrigger += Time.deltaTime;
 				if(loadingTrigger >= LOAD_DELAY)
 				{				
-					beginGame(0);
+					beginGame(Config.SURVIVAL);
 				}
 				break;
 			case GET_FULL:	
@@ -359,11 +359,11 @@ public class MenuManager : MonoBehaviour
 			{		
 				if(survivalTxt.HitTest(Input.GetTouch(i).position, Camera.main))
 				{
-					beginGame(0);
+					beginGame(Config.SURVIVAL);
 				}
 				else if(timeAttackTxt.HitTest(Input.GetTouch(i).position, Camera.main))
 				{												
-					beginGame(1);
+					beginGame(Config.TIME_ATTACK);
 				}
 				else if(backTxt.HitTest(Input.GetTouch(i).position, Camera.main))
 				{							
@@ -531,7 +531,7 @@ public class MenuManager : MonoBehaviour
     public static void beginGame(int m)
     {    	
     	Config.mode = m;
-    	if(m == 0)
+    	if(m == Config.SURVIVAL)
     		{
 			if(Application.CanStreamedLevelBeLoaded("Scene1_filetes")) {
 				Application.LoadLevel("Scene1_filetes");

@@ -4,7 +4,7 @@ public class TutorialMouse : MonoBehaviour {
 
 	void OnMouseDown(){
 		
-		MenuManager.doTutorial (4);
+		MenuManager.doTutorial (MenuManager.SIMPLE_TUTORIAL);
 
 	}
 
