@@ -1,4 +1,4 @@
-// Jobs 9 to 20: the game level, as a player plays it.
+// The game level, as a player plays it.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 1 to 8: the menu, as a player goes through it.
+// The menu, as a player goes through it.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The rules the jobs rest on: scoring, game over and bests, ammo, aim clamp, difficulty, menu back,
+// The rules the game rests on: scoring, game over and bests, ammo, aim clamp, difficulty, menu back,
 // the free-version limit and the time format.
 using System.Linq;
 using UnityEngine;
